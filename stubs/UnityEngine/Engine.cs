@@ -111,6 +111,7 @@ namespace UnityEngine
             if (dead is GameObject gameObject)
             {
                 s_objects.Remove(gameObject);
+                gameObject.m_components.ForEach(component => component.m_destroyed = true);
                 foreach (Transform child in gameObject.transform)
                 {
                     Remove(child.gameObject);
