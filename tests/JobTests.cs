@@ -35,7 +35,7 @@ public class JobTests
         play.Drop();
 
         Assert.Equal((4f, 4f), (piece.transform.position.x, piece.transform.position.y));
-        Assert.False(play.Empty((3, 4), (4, 4), (5, 4)));
+        Assert.True(play.Taken((3, 4), (4, 4), (5, 4)));
         Assert.False(piece.m_canMove || piece.m_canRotate);
         Assert.True(play.Spawner.m_instantiatedShape[0] == null);
         Assert.Equal(1, play.Count("Sound Drop at volume 1"));
@@ -74,7 +74,7 @@ public class JobTests
             Engine.PressSpace();
             play.MoveTo(4, 4);
             play.Drop();
-            Assert.False(play.Empty((4, 3), (4, 4), (4, 5)));
+            Assert.True(play.Taken((4, 3), (4, 4), (4, 5)));
         }
         using (var play = new Play(only: "Square2"))
         {
@@ -83,7 +83,7 @@ public class JobTests
             Engine.PressSpace();
             play.MoveTo(4, 4);
             play.Drop();
-            Assert.False(play.Empty((4, 4), (5, 4), (4, 5), (5, 5)));
+            Assert.True(play.Taken((4, 4), (5, 4), (4, 5), (5, 5)));
         }
     }
 
@@ -151,7 +151,7 @@ public class JobTests
 
         play.Controller.ResetButton();
         play.Wait(.5f);
-        Assert.False(play.Empty((0, 0)));
+        Assert.True(play.Taken((0, 0)));
 
         play.Controller.ResetGame();
         play.Wait(.5f);

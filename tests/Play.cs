@@ -40,6 +40,7 @@ public sealed class Play : IDisposable
 
     public int Count(string line) => m_output.ToString().Split(Environment.NewLine).Count(l => l == line);
     public bool Empty(params (int x, int y)[] cells) => cells.All(c => !Board.GridStatus(c.x, c.y));
+    public bool Taken(params (int x, int y)[] cells) => cells.All(c => Board.GridStatus(c.x, c.y));
     public Vector3 Position(int slot) => Spawner.m_instantiatedShape[slot].position;
 
     public void Wait(float seconds)

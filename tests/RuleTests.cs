@@ -22,7 +22,7 @@ public class BoardTests
         Assert.Equal(GameScene.Slots[0], play.Position(0));
 
         play.Drag(0, 2, 1);
-        Assert.False(play.Empty((2, 0), (2, 1), (2, 2)));
+        Assert.True(play.Taken((2, 0), (2, 1), (2, 2)));
         Assert.True(play.Empty((1, 1), (3, 1)));
     }
 
@@ -42,7 +42,7 @@ public class BoardTests
         play.Fill(Play.Cells((x, y) => (y == 1 && (x < 3 || x > 5)) || (x == 4 && y != 1) || (x == 0 && y == 8)));
         play.Drag(0, 4, 1);
         Assert.True(play.Empty(Play.Cells((x, y) => y == 1 || x == 4)));
-        Assert.False(play.Empty((0, 8)));
+        Assert.True(play.Taken((0, 8)));
         Assert.Equal((9 + 2 * 9 * 2).ToString(), play.Scene.Score.text);
         Assert.Equal((true, "X 2"), (play.Scene.BonusPanel.activeSelf, play.Scene.Bonus.text));
         Assert.Equal(2, play.Count("Sound ClearRow at volume 1"));

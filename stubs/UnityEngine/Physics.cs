@@ -19,7 +19,7 @@ namespace UnityEngine
             Vector3 half = size.Scale(transform.lossyScale) * 0.5f;
             double radians = transform.WorldAngle * Math.PI / 180;
             float cos = (float)Math.Abs(Math.Cos(radians)), sin = (float)Math.Abs(Math.Sin(radians));
-            return new Vector3(Math.Abs(cos * half.x + sin * half.y), Math.Abs(sin * half.x + cos * half.y), Math.Abs(half.z));
+            return new Vector3(cos * half.x + sin * half.y, sin * half.x + cos * half.y, half.z);
         }
 
         internal bool Overlaps(Collider other)

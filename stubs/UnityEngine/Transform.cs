@@ -34,8 +34,6 @@ namespace UnityEngine
             double cos = Math.Cos(radians), sin = Math.Sin(radians);
             return new Vector3((float)(x * cos - y * sin), (float)(x * sin + y * cos), z);
         }
-
-        public override string ToString() => "(" + x + ", " + y + ", " + z + ")";
     }
 
     /// <summary>
