@@ -26,7 +26,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            Transform source = original is GameObject g ? g.transform : ((Component)(Object)original).transform;
+            Transform source = Owner(original).transform;
             return Instantiate(original, source.position, source.rotation);
         }
 
@@ -36,7 +36,7 @@ namespace UnityEngine
         /// </summary>
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            GameObject source = original is GameObject g ? g : ((Component)(Object)original).gameObject;
+            GameObject source = Owner(original);
             GameObject clone = source.Clone(null);
             clone.SetActive(true);
             clone.transform.position = position;
@@ -47,6 +47,8 @@ namespace UnityEngine
             }
             return (T)(Object)clone.m_components[source.m_components.IndexOf((Component)(Object)original)];
         }
+
+        private static GameObject Owner(Object original) => original is GameObject g ? g : ((Component)original).gameObject;
 
         /// <summary>
         /// Takes effect at the end of the frame; until then the object stays usable.
