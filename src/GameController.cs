@@ -737,9 +737,9 @@ public class GameController : MonoBehaviour
                     m_turner.SetGameStatus(false);
                     m_spawner.GameState(false);
                     GameOverSound();
-                    // Left on so CheckValidPosition keeps running after game over; the sound flag
-                    // stops a second game over sound.
-                    m_checkGameOver = true;
+                    // Off until StartGame, ResetGame or ResetButton turns it on again, so the game
+                    // over is not checked, saved and shown again every second.
+                    m_checkGameOver = false;
                 }
             }
             else
@@ -764,7 +764,7 @@ public class GameController : MonoBehaviour
                     m_turner.SetGameStatus(false);
                     m_spawner.GameState(false);
                     GameOverSound();
-                    m_checkGameOver = true;
+                    m_checkGameOver = false;
                 }
             }
             else

@@ -25,8 +25,8 @@ public class SoundManager : MonoBehaviour
     }
 
   /// <summary>
-  /// Sets the volume and the flag together. MoveSound and ClearLinesSound do not check the flag and
-  /// rely on the zero volume to stay silent.
+  /// Sets the volume and the flag together. MoveSound, ClearLinesSound and GameOverSound do not check
+  /// the flag and rely on the zero volume to stay silent.
   /// </summary>
   public void FXOnOff(bool state)
   {
@@ -54,7 +54,7 @@ public class SoundManager : MonoBehaviour
     IEnumerator GameOverSound()
     {
         // Plays at the main camera's position. Camera.main must exist, or this throws.
-        AudioSource.PlayClipAtPoint(m_gameOverSound, Camera.main.transform.position);
+        AudioSource.PlayClipAtPoint(m_gameOverSound, Camera.main.transform.position, m_fxVolume);
         yield return new WaitForSeconds(.3f);
     }
 
