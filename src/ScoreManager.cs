@@ -43,16 +43,12 @@ public class ScoreManager : MonoBehaviour
         // gets no bonus.
         if (score > m_board.GetSize())
         {
-            int newBonus = 0;
-
             m_bonusScore = score / m_board.GetSize();
             // Reads m_bonusScore, so it must come after the division. Multipliers outside 2 to 6
             // are counted nowhere.
             UpdateBonusData();
 
-            newBonus = score * m_bonusScore;
-
-            newScore = newBonus;
+            newScore = score * m_bonusScore;
 
             m_uiManager.ActivateBonusPanel(m_bonusScore);
 

@@ -86,7 +86,6 @@ public class UIManager : MonoBehaviour
             {
                 m_bonusPanel.SetActive(true);
                 text.text = "X " + score;
-                bool active = anim.GetBool("Active");
                 anim.SetBool("Active", true);
                 StartCoroutine(BonusPanelAnim());
             }
@@ -94,7 +93,6 @@ public class UIManager : MonoBehaviour
     }
     IEnumerator BonusPanelAnim()
     {
-        Animator anim = m_bonusPanel.GetComponent<Animator>();
         // The panel hides after 1.5 s, whatever state its animation is in.
         yield return new WaitForSeconds(1.5f);
         m_bonusPanel.SetActive(false);
