@@ -190,7 +190,7 @@ public class GameController : MonoBehaviour
         {
             endTime = Time.time;
             
-            float lastingTime = endTime - startTime;
+            lastingTime = endTime - startTime;
 
             // Holds shorter than 0.2 seconds count as taps and are sent back to the slot.
             if (getTarget != null && lastingTime > 0.2f)
