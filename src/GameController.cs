@@ -454,11 +454,11 @@ public class GameController : MonoBehaviour
             m_ghostValidPositions[0] = 0;
 
             // Works on a copy so trying positions never moves the real piece.
-            GameObject fakeBlockShap = Instantiate(m_spawner.m_instantiatedShape[0].gameObject);
+            GameObject fakeBlockShape = Instantiate(m_spawner.m_instantiatedShape[0].gameObject);
             // The copy gets the same +0.5 scale as a lifted piece, so it is tested at drop size.
-            fakeBlockShap.transform.localScale = new Vector3(fakeBlockShap.transform.localScale.x +.5f, fakeBlockShap.transform.localScale.y +.5f, fakeBlockShap.transform.localScale.z + .5f);
+            fakeBlockShape.transform.localScale = new Vector3(fakeBlockShape.transform.localScale.x +.5f, fakeBlockShape.transform.localScale.y +.5f, fakeBlockShape.transform.localScale.z + .5f);
 
-            if (fakeBlockShap != null && m_spawner.m_instantiatedShape[0].GetComponent<Shape>().m_canMove == true)
+            if (fakeBlockShape != null && m_spawner.m_instantiatedShape[0].GetComponent<Shape>().m_canMove == true)
             {
                 // Four quarter turns cover every orientation; a piece that cannot rotate runs the
                 // same scan four times, so its count is four times larger. Only zero or non-zero
@@ -467,7 +467,7 @@ public class GameController : MonoBehaviour
                 {
                     if (m_spawner.m_instantiatedShape[0].GetComponent<Shape>().m_canRotate == true)
                     {
-                        fakeBlockShap.transform.Rotate(0, 0, -90);
+                        fakeBlockShape.transform.Rotate(0, 0, -90);
 
                         for (int x = 0; x < m_size; x++)
                         {
@@ -476,15 +476,15 @@ public class GameController : MonoBehaviour
                                 // z of -1 puts the copy on the board plane for the cell test, with
                                 // the piece origin at every cell from (0,0) to (m_size-1,
                                 // m_size-1).
-                                fakeBlockShap.transform.position = new Vector3(x, y, -1);
+                                fakeBlockShape.transform.position = new Vector3(x, y, -1);
 
-                                if (m_gameBoard.IsValidPosition(fakeBlockShap.GetComponent<Shape>()))
+                                if (m_gameBoard.IsValidPosition(fakeBlockShape.GetComponent<Shape>()))
                                 {
                                     m_ghostValidPositions[0] += 1;
                                 }
                                 // Destroy is deferred to end of frame, so the copy stays usable
                                 // for the rest of this loop.
-                                Destroy(fakeBlockShap.gameObject);
+                                Destroy(fakeBlockShape.gameObject);
                             }
                         }
 
@@ -495,14 +495,14 @@ public class GameController : MonoBehaviour
                         {
                             for (int y = 0; y < m_size; y++)
                             {
-                                fakeBlockShap.transform.position = new Vector3(x, y, -1);
+                                fakeBlockShape.transform.position = new Vector3(x, y, -1);
 
-                                if (m_gameBoard.IsValidPosition(fakeBlockShap.GetComponent<Shape>()))
+                                if (m_gameBoard.IsValidPosition(fakeBlockShape.GetComponent<Shape>()))
                                 {
                                     m_ghostValidPositions[0] += 1;
                                 }
                                 //Remove the previous object as a temp
-                                Destroy(fakeBlockShap.gameObject);
+                                Destroy(fakeBlockShape.gameObject);
                             }
                         }
                     }
@@ -525,28 +525,28 @@ public class GameController : MonoBehaviour
         {
             m_ghostValidPositions[1] = 0;
 
-            GameObject fakeBlockShap = Instantiate(m_spawner.m_instantiatedShape[1].gameObject);
-            fakeBlockShap.transform.localScale = new Vector3(fakeBlockShap.transform.localScale.x + .5f, fakeBlockShap.transform.localScale.y + .5f, fakeBlockShap.transform.localScale.z + .5f);
+            GameObject fakeBlockShape = Instantiate(m_spawner.m_instantiatedShape[1].gameObject);
+            fakeBlockShape.transform.localScale = new Vector3(fakeBlockShape.transform.localScale.x + .5f, fakeBlockShape.transform.localScale.y + .5f, fakeBlockShape.transform.localScale.z + .5f);
 
-            if (fakeBlockShap != null && m_spawner.m_instantiatedShape[1].GetComponent<Shape>().m_canMove == true)
+            if (fakeBlockShape != null && m_spawner.m_instantiatedShape[1].GetComponent<Shape>().m_canMove == true)
             {
                 for (int tryToRotate = 0; tryToRotate < 4; tryToRotate++)
                 {
                     if (m_spawner.m_instantiatedShape[1].GetComponent<Shape>().m_canRotate == true)
                     {
-                        fakeBlockShap.transform.Rotate(0, 0, -90);
+                        fakeBlockShape.transform.Rotate(0, 0, -90);
 
                         for (int x = 0; x < m_size; x++)
                         {
                             for (int y = 0; y < m_size; y++)
                             {
-                                fakeBlockShap.transform.position = new Vector3(x, y, -1);
+                                fakeBlockShape.transform.position = new Vector3(x, y, -1);
 
-                                if (m_gameBoard.IsValidPosition(fakeBlockShap.GetComponent<Shape>()))
+                                if (m_gameBoard.IsValidPosition(fakeBlockShape.GetComponent<Shape>()))
                                 {
                                     m_ghostValidPositions[1] += 1;
                                 }
-                                Destroy(fakeBlockShap.gameObject);
+                                Destroy(fakeBlockShape.gameObject);
                             }
                         }
 
@@ -557,14 +557,14 @@ public class GameController : MonoBehaviour
                         {
                             for (int y = 0; y < m_size; y++)
                             {
-                                fakeBlockShap.transform.position = new Vector3(x, y, -1);
+                                fakeBlockShape.transform.position = new Vector3(x, y, -1);
 
-                                if (m_gameBoard.IsValidPosition(fakeBlockShap.GetComponent<Shape>()))
+                                if (m_gameBoard.IsValidPosition(fakeBlockShape.GetComponent<Shape>()))
                                 {
                                     m_ghostValidPositions[1] += 1;
                                 }
                                 //Remove the previous object as a temp
-                                Destroy(fakeBlockShap.gameObject);
+                                Destroy(fakeBlockShape.gameObject);
                             }
                         }
                     }
@@ -587,28 +587,28 @@ public class GameController : MonoBehaviour
         {
             m_ghostValidPositions[2] = 0;
 
-            GameObject fakeBlockShap = Instantiate(m_spawner.m_instantiatedShape[2].gameObject);
-            fakeBlockShap.transform.localScale = new Vector3(fakeBlockShap.transform.localScale.x + .5f, fakeBlockShap.transform.localScale.y + .5f, fakeBlockShap.transform.localScale.z + .5f);
+            GameObject fakeBlockShape = Instantiate(m_spawner.m_instantiatedShape[2].gameObject);
+            fakeBlockShape.transform.localScale = new Vector3(fakeBlockShape.transform.localScale.x + .5f, fakeBlockShape.transform.localScale.y + .5f, fakeBlockShape.transform.localScale.z + .5f);
 
-            if (fakeBlockShap != null && m_spawner.m_instantiatedShape[2].GetComponent<Shape>().m_canMove == true)
+            if (fakeBlockShape != null && m_spawner.m_instantiatedShape[2].GetComponent<Shape>().m_canMove == true)
             {
                 for (int tryToRotate = 0; tryToRotate < 4; tryToRotate++)
                 {
                     if (m_spawner.m_instantiatedShape[2].GetComponent<Shape>().m_canRotate == true)
                     {
-                        fakeBlockShap.transform.Rotate(0, 0, -90);
+                        fakeBlockShape.transform.Rotate(0, 0, -90);
 
                         for (int x = 0; x < m_size; x++)
                         {
                             for (int y = 0; y < m_size; y++)
                             {
-                                fakeBlockShap.transform.position = new Vector3(x, y, -1);
+                                fakeBlockShape.transform.position = new Vector3(x, y, -1);
 
-                                if (m_gameBoard.IsValidPosition(fakeBlockShap.GetComponent<Shape>()))
+                                if (m_gameBoard.IsValidPosition(fakeBlockShape.GetComponent<Shape>()))
                                 {
                                     m_ghostValidPositions[2] += 1;
                                 }
-                                Destroy(fakeBlockShap.gameObject);
+                                Destroy(fakeBlockShape.gameObject);
                             }
                         }
 
@@ -619,14 +619,14 @@ public class GameController : MonoBehaviour
                         {
                             for (int y = 0; y < m_size; y++)
                             {
-                                fakeBlockShap.transform.position = new Vector3(x, y, -1);
+                                fakeBlockShape.transform.position = new Vector3(x, y, -1);
 
-                                if (m_gameBoard.IsValidPosition(fakeBlockShap.GetComponent<Shape>()))
+                                if (m_gameBoard.IsValidPosition(fakeBlockShape.GetComponent<Shape>()))
                                 {
                                     m_ghostValidPositions[2] += 1;
                                 }
                                 //Remove the previous object as a temp
-                                Destroy(fakeBlockShap.gameObject);
+                                Destroy(fakeBlockShape.gameObject);
                             }
                         }
                     }
