@@ -48,7 +48,7 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public static float Round(float f) => (float)Math.Round(f);
+        public static float Round(float f) => MathF.Round(f);
     }
 
     /// <summary>
